@@ -49,7 +49,7 @@ namespace BrabeLia.Scope.Devices.ScopeBox
             }
             if (address < 0 || address > memory.Length - bytes.Length)
             {
-                throw new ArgumentOutOfRangeException(nameof(address), address, String.Format("Address 0x{0:X} with {1} bytes is outside the data area of {2} bytes.", address, bytes.Length, memory.Length));
+                throw new ArgumentOutOfRangeException(nameof(address), String.Format("Address 0x{0:X} with {1} bytes is outside the data area of {2} bytes.", address, bytes.Length, memory.Length));
             }
             bytes.CopyTo(memory, address);
         }

@@ -29,15 +29,16 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable
         public ICommand Command => command ?? (command = new RelayCommand(Execute));
 
         /// <summary>
-        /// Keeps one window per command. Clicking again only brings it forward; after it closes, a
-        /// new view and view model are built.
+        /// Keeps one window per command. Clicking again only brings it forward; when it closes, its
+        /// view model cleans up, and the next click builds a new view and view model.
         /// </summary>
         private void Execute()
         {
             if (window == null)
             {
-                window = new TimetableView() { DataContext = new TimetableViewModel(host) };
-                window.Closed += (s, e) => window = null;
+                TimetableViewModel viewModel = new TimetableViewModel(host);
+                window = new TimetableView() { DataContext = viewModel };
+                window.Closed += (s, e) => { viewModel.CleanUpCommand.Execute(null); window = null; };
                 window.Show();
             }
             else
