@@ -52,8 +52,12 @@ namespace BrabeLia.Scope.Example
             DispatcherHelper.Initialize();
 
             string folder = AppContext.BaseDirectory;
-            using FileStream stream = File.OpenRead(Path.Combine(folder, "settings.xml"));
-            Host host = new Host((CommonSettings)new XmlSerializer(typeof(CommonSettings)).Deserialize(stream)!);
+            CommonSettings settings;
+            using (FileStream stream = File.OpenRead(Path.Combine(folder, "settings.xml")))
+            {
+                settings = (CommonSettings)new XmlSerializer(typeof(CommonSettings)).Deserialize(stream)!;
+            }
+            Host host = new Host(settings);
 
             CompositionContainer container = new CompositionContainer(new DirectoryCatalog(folder, "BrabeLia.Scope.ScopeApp.Modules.*.dll"));
             container.ComposeExportedValue<IScopeAppHost>(host);
