@@ -209,7 +209,7 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable.ViewModels
                     // and 20 give 15 before scaling.
                     double ratio = nextRow[0] == currentRow[0] ? 1 : ((elapsedTimeSpan.TotalSeconds - currentRow[0]) / (nextRow[0] - currentRow[0]));
 
-                    DataRow historyRow = HistoryTable.NewRow();
+                    object[] historyRow = new object[HistoryTable.Columns.Count];
                     historyRow[0] = ElapsedTimeSeconds;
                     for (int i = 0; i < variableInfos.Length; i++)
                     {
@@ -234,7 +234,7 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable.ViewModels
                         }
                     }
 
-                    // Rows are added on the UI thread, where the grid reads the table.
+                    // Rows are made and added on the UI thread, where the grid reads the table.
                     DispatcherHelper.CheckBeginInvokeOnUI(() =>
                     {
                         DataRowCollection rows = HistoryTable.Rows;

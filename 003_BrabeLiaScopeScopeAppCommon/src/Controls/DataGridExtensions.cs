@@ -26,14 +26,14 @@ namespace BrabeLia.Scope.ScopeApp.Common.Controls
             // search again.
             if (presenter == null)
             {
-                grid.ScrollIntoView(row, column);
+                grid.ScrollIntoView(row.Item, column);
                 presenter = row.GetVisualDescendants().FirstOrDefault(n => n is DataGridCellsPresenter) as DataGridCellsPresenter;
             }
 
             if (presenter == null)
                 return null;
 
-            return presenter.ItemContainerGenerator.ContainerFromIndex(column.DisplayIndex) as DataGridCell;
+            return presenter.ItemContainerGenerator.ContainerFromIndex(grid.Columns.IndexOf(column)) as DataGridCell;
         }
 
         public static DataGridRow GetCurrentRow(this DataGrid grid)

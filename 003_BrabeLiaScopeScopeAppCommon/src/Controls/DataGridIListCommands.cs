@@ -64,7 +64,7 @@ namespace BrabeLia.Scope.ScopeApp.Common.Controls
             // Focus returns to the cell only when it was already inside the grid, so a click
             // outside keeps its focus.
             if (dataGrid.IsKeyboardFocusWithin)
-                dataGrid.GetCurrentCell().Focus();
+                dataGrid.GetCurrentCell()?.Focus();
         }
 
         private static bool CanSwapUp(DataGrid dataGrid)
@@ -183,7 +183,7 @@ namespace BrabeLia.Scope.ScopeApp.Common.Controls
                 }
                 dataGrid.ScrollIntoView(dataGrid.CurrentItem, dataGrid.CurrentColumn);
                 if (dataGrid.IsKeyboardFocusWithin)
-                    dataGrid.GetCurrentCell().Focus();
+                    dataGrid.GetCurrentCell()?.Focus();
             }
         }
 
@@ -267,7 +267,7 @@ namespace BrabeLia.Scope.ScopeApp.Common.Controls
                 }
                 dataGrid.ScrollIntoView(dataGrid.CurrentItem, dataGrid.CurrentColumn);
                 if (dataGrid.IsKeyboardFocusWithin)
-                    dataGrid.GetCurrentCell().Focus();
+                    dataGrid.GetCurrentCell()?.Focus();
             }
         }
 
