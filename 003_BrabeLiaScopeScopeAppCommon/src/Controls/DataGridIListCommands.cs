@@ -221,14 +221,14 @@ namespace BrabeLia.Scope.ScopeApp.Common.Controls
             var indices = dataGrid.SelectedItems.Cast<object>().Select(o => list.IndexOf(o)).Where(i => i >= 0).OrderByDescending(i => i);
 
             // Starts one past the end so the bottom-most selected item is checked only against
-            // firstIndex, the last valid index.
+            // lastIndex.
             int insertionIndex = list.Count;
-            int firstIndex = list.Count - 1;
+            int lastIndex = list.Count - 1;
             object[] oldSelectedItems = null;
             bool swapped = false;
             foreach (var index in indices)
             {
-                if (index < firstIndex && index != insertionIndex - 1)
+                if (index < lastIndex && index != insertionIndex - 1)
                 {
                     // swap
                     if (!swapped && dataGrid.ItemsSource is INotifyCollectionChanged)
