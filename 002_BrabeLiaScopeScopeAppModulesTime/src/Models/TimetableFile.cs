@@ -20,11 +20,10 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable.Models
             IEnumerable<string> header = timetable.Columns.Cast<DataColumn>().Select(c => c.Caption);
             IEnumerable<IEnumerable<string>> body = timetable.Rows.Cast<DataRow>().Select(r => r.ItemArray.Cast<double>().Select(d => d.ToString("r", NumberFormatInfo.InvariantInfo)));
             IEnumerable<IEnumerable<string>> lines = new[] { header }.Concat(body);
-            IEnumerable<string> s = lines.Select(s1 => string.Join(",", s1));
-            File.WriteAllLines(path, s);
+            File.WriteAllLines(path, lines.Select(line => string.Join(",", line)));
         }
 
-        public static System.Data.DataTable Load(string path)
+        public static DataTable Load(string path)
         {
             // This is lazy: ElementAt and Skip each open and read the file again. An empty file
             // makes ElementAt throw.
@@ -38,8 +37,8 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable.Models
             {
                 // Captions are matched against variable names during playback, so spaces and tabs
                 // are stripped here.
-                header[c] = header[c].ToString().Replace(" ", "");
-                header[c] = header[c].ToString().Replace("\t", "");
+                header[c] = header[c].Replace(" ", "");
+                header[c] = header[c].Replace("\t", "");
                 timetable.Columns.Add(new DataColumn("Channel" + (c - 1).ToString(), typeof(double)) { Caption = header[c], DefaultValue = 0d, AllowDBNull = false });
             }
             foreach (string[] rowValues in body)

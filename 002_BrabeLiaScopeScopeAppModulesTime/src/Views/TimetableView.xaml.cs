@@ -14,14 +14,14 @@ namespace BrabeLia.Scope.ScopeApp.Modules.Timetable.Views
 
         private void DataGrid_AutoGeneratingColumn(object sender, DataGridAutoGeneratingColumnEventArgs e)
         {
-            System.Windows.Controls.DataGridBoundColumn column = e.Column as DataGridBoundColumn;
-            System.Data.DataView view = (sender as DataGrid).ItemsSource as DataView;
+            DataGridBoundColumn column = e.Column as DataGridBoundColumn;
+            DataView view = (sender as DataGrid).ItemsSource as DataView;
             if (view != null && column != null)
             {
                 DataColumn dataColumn = view.Table.Columns.OfType<DataColumn>().FirstOrDefault(c => c.ColumnName == e.PropertyName);
                 if (dataColumn != null)
                 {
-                    column.Header = dataColumn.Caption.ToString().Replace("_", "__");
+                    column.Header = dataColumn.Caption.Replace("_", "__");
                 }
             }
         }

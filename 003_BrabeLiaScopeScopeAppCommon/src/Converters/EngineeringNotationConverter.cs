@@ -29,8 +29,7 @@ namespace BrabeLia.Scope.ScopeApp.Common.Converters
             string s = value as string;
             double d;
             // UnsetValue on a parse failure leaves the source unchanged.
-            object ret = BrabeLia.Scope.Common.EnginearingNotation.TryParse(s, out d) ? (object)d : System.Windows.DependencyProperty.UnsetValue;
-            return ret;
+            return BrabeLia.Scope.Common.EnginearingNotation.TryParse(s, out d) ? d : System.Windows.DependencyProperty.UnsetValue;
         }
 
     }
